@@ -13,7 +13,7 @@ namespace ParaHelper {
         /// window or view model is created.
         /// </summary>
         static App() => DispatcherHelper.Initialize();
-        Mutex _mutex;
+        internal Mutex _mutex;
         protected override void OnStartup(StartupEventArgs e) {
             bool createdNew;   //描述是否授予阻止线程 的初始所属权
             // Holding the named mutex for the process lifetime keeps a second copy from starting;

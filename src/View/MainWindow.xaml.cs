@@ -2,7 +2,6 @@ using G_CommonDll;
 using GalaSoft.MvvmLight.Threading;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using ParaHelper.Helper;
 using ParaHelper.Model;
 using ParaHelper.Utilities;
 using ParaHelper.View;
@@ -118,8 +117,9 @@ namespace ParaHelper.View {
             if (value != languageIndex) {
                 if (MessageBox.Show(G_CommonDll.LanguagesHelper.Localize("mainwindow.combobox.reboot"), G_CommonDll.LanguagesHelper.Localize("mainwindow.laber.xx"), MessageBoxButton.YesNo) == MessageBoxResult.Yes) {
                     config.Save(ConfigurationSaveMode.Modified);
-                    // Restart starts a new process while this one still holds the single-instance
-                    // mutex; Shutdown then releases it.
+                    // The single-instance mutex is closed first, so the new process that Restart
+                    // starts can take it.
+                    ((App)System.Windows.Application.Current)._mutex.Close();
                     System.Windows.Forms.Application.Restart();
                     System.Windows.Application.Current.Shutdown();//退出程序
                 }
