@@ -36,27 +36,27 @@ namespace ParaHelper.Utilities
             var speedMax = BitConverter.GetBytes((UInt16)vibPara.SpeedMax);
             data.AddRange(new byte[] { speedMax[1], speedMax[0] });
             // Scaled by 1000 into a UInt16, so anything above 65.535 wraps.
-            var radiusMax = BitConverter.GetBytes((UInt16)(vibPara.RadiusMax * 1000));
+            var radiusMax = BitConverter.GetBytes((UInt16)Math.Round(vibPara.RadiusMax * 1000));
             data.AddRange(new byte[] { radiusMax[1], radiusMax[0] });
-            data.Add((byte)vibPara.XCompression);
-            data.Add((byte)vibPara.YCompression);
-            data.Add((byte)vibPara.TrapezoidCorrection);
-            data.Add((byte)vibPara.DiamondCorrection);
+            data.Add((byte)(int)vibPara.XCompression);
+            data.Add((byte)(int)vibPara.YCompression);
+            data.Add((byte)(int)vibPara.TrapezoidCorrection);
+            data.Add((byte)(int)vibPara.DiamondCorrection);
             // Circle and Eight send Radius in this slot, every other shape sends Length; only
             // Rectangle appends Width, so the data length depends on the shape.
             if (vibPara.Shape == VibrationShapes.Circle || vibPara.Shape == VibrationShapes.Eight)
             {
-                speed = BitConverter.GetBytes((UInt16)(vibPara.Radius * 1000));
+                speed = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Radius * 1000));
                 data.AddRange(new byte[] { speed[1], speed[0] });
             }
             else
             {
-                speed = BitConverter.GetBytes((UInt16)(vibPara.Length * 1000));
+                speed = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Length * 1000));
                 data.AddRange(new byte[] { speed[1], speed[0] });
             }
             if (vibPara.Shape == VibrationShapes.Rectangle)
             {
-                speed = BitConverter.GetBytes((UInt16)(vibPara.Width * 1000));
+                speed = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Width * 1000));
                 data.AddRange(new byte[] { speed[1], speed[0] });
             }
 

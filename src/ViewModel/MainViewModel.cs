@@ -216,6 +216,7 @@ namespace ParaHelper.ViewModel
 
                     if (!isValid || VibPara == null || VibPara.Shape == 0)
                     {
+                        _paraBroker.Dispose();
                         _isConnected = false;
                         System.Windows.MessageBox.Show("没找到下位机！", "错误",
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
@@ -324,12 +325,20 @@ namespace ParaHelper.ViewModel
                     sf.FileName = "Para_" + DateTime.Now.ToString("yyMMddHHmmss") + ".wpd";
                     if (sf.ShowDialog() == true)
                     {
-                        using (System.IO.StreamWriter sw = new System.IO.StreamWriter(sf.FileName))
+                        try
                         {
-                            // Exports VibPara as indented JSON, the same shape ImportCmd reads
-                            // back.
-                            string str = SerializeUtil.Serialize(VibPara);
-                            sw.Write(str);
+                            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(sf.FileName))
+                            {
+                                // Exports VibPara as indented JSON, the same shape ImportCmd reads
+                                // back.
+                                string str = SerializeUtil.Serialize(VibPara);
+                                sw.Write(str);
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            System.Windows.MessageBox.Show(G_CommonDll.LanguagesHelper.Localize("mainwindow.laber.dkwjsb"), G_CommonDll.LanguagesHelper.Localize("mainwindow.laber.cw"),
+                                System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                         }
                     }
                 }));
