@@ -7,24 +7,24 @@ namespace ParaHelper.Control
     /// A TextBox that clamps a numeric entry into Min..Max when it loses focus and sets a tooltip
     /// showing the range.
     /// </summary>
-    public class TextBox1 : TextBox
+    public class RangeTextBox : TextBox
     {
-        public TextBox1()
+        public RangeTextBox()
         {
-            this.LostFocus += TextBox1_LostFocus;
+            this.LostFocus += RangeTextBox_LostFocus;
         }
 
         public static readonly DependencyProperty MinProperty =
-            DependencyProperty.Register("Min", typeof(double), typeof(TextBox1), new PropertyMetadata(0.0));
+            DependencyProperty.Register("Min", typeof(double), typeof(RangeTextBox), new PropertyMetadata(0.0));
 
         public static readonly DependencyProperty MaxProperty =
-            DependencyProperty.Register("Max", typeof(double), typeof(TextBox1), new PropertyMetadata(0.0));
+            DependencyProperty.Register("Max", typeof(double), typeof(RangeTextBox), new PropertyMetadata(0.0));
 
 
         private Thickness thickness;
         private System.Windows.Media.Brush brush;
 
-        private void TextBox1_LostFocus(object sender, System.Windows.RoutedEventArgs e)
+        private void RangeTextBox_LostFocus(object sender, System.Windows.RoutedEventArgs e)
         {
             
             try
