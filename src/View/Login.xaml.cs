@@ -10,7 +10,7 @@ namespace ParaHelper.View {
             InitializeComponent();
         }
 
-        private void button1_Click(object sender, RoutedEventArgs e) {
+        private void buttonOk_Click(object sender, RoutedEventArgs e) {
             // Any of the three fixed values unlocks; a match sets DialogResult, which also closes
             // the window.
             if (txtPassword.Password == "PASSWORD_PLACEHOLDER_1" || txtPassword.Password == "PASSWORD_PLACEHOLDER_2"|| txtPassword.Password == "PASSWORD_PLACEHOLDER_3") {
@@ -23,7 +23,7 @@ namespace ParaHelper.View {
         /// <summary>
         /// Closing without DialogResult leaves it unset, so the caller sees a refusal.
         /// </summary>
-        private void button2_Click(object sender, RoutedEventArgs e) {
+        private void buttonCancel_Click(object sender, RoutedEventArgs e) {
             this.Close();
         }
     }
