@@ -23,7 +23,7 @@ namespace ParaHelper.ViewModel
         private RelayCommand _readCmd;
         private RelayCommand _importCmd;
         private RelayCommand _exportCmd;
-        private RelayCommand _highParaVisiable;
+        private RelayCommand _visiableCmd;
         private RelayCommand _limitCmd;
 
         private ParaBroker _paraBroker;
@@ -349,7 +349,7 @@ namespace ParaHelper.ViewModel
         {
             get
             {
-                return this._highParaVisiable ?? (this._highParaVisiable = new RelayCommand(() =>
+                return this._visiableCmd ?? (this._visiableCmd = new RelayCommand(() =>
                 {
                     // Leaving advanced mode needs no login; only entering it asks for one.
                     if (Level)
