@@ -46,18 +46,18 @@ namespace ParaHelper.Utilities
             // Rectangle appends Width, so the data length depends on the shape.
             if (vibPara.Shape == VibrationShapes.Circle || vibPara.Shape == VibrationShapes.Eight)
             {
-                speed = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Radius * 1000));
-                data.AddRange(new byte[] { speed[1], speed[0] });
+                var radius = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Radius * 1000));
+                data.AddRange(new byte[] { radius[1], radius[0] });
             }
             else
             {
-                speed = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Length * 1000));
-                data.AddRange(new byte[] { speed[1], speed[0] });
+                var length = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Length * 1000));
+                data.AddRange(new byte[] { length[1], length[0] });
             }
             if (vibPara.Shape == VibrationShapes.Rectangle)
             {
-                speed = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Width * 1000));
-                data.AddRange(new byte[] { speed[1], speed[0] });
+                var width = BitConverter.GetBytes((UInt16)Math.Round(vibPara.Width * 1000));
+                data.AddRange(new byte[] { width[1], width[0] });
             }
 
 
