@@ -106,7 +106,7 @@ namespace ParaHelper.Utilities
         {
             VibrationParameter vibPara = new VibrationParameter();
             vibPara.OutNum = (VibrationOutNum)buffer[5];
-            vibPara.IsOpen = (buffer[6] == 0x66 ? true : false);
+            vibPara.IsOpen = (buffer[6] == 0x66);
             vibPara.Shape = (VibrationShapes)buffer[7];
             if (buffer[8] == 0xAA)
             {

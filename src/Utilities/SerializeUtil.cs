@@ -12,7 +12,7 @@ namespace ParaHelper.Utilities
 
         public static T Deserialize<T>(string str)
         {
-            return (T)JsonConvert.DeserializeObject<T>(str);
+            return JsonConvert.DeserializeObject<T>(str);
         }
 
         /// <summary>
